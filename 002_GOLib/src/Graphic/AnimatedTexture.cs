@@ -27,7 +27,7 @@ namespace GOLib.Graphic {
 			// E.g. a 4x4 sheet sets the texture scale to 0.25 by 0.25, one cell.
 			rowOffset = 1.0f / row;
 			columnOffset = 1.0f / column;
-			material.mainTextureScale = new Vector2 (rowOffset, columnOffset);
+			material.mainTextureScale = new Vector2 (columnOffset, rowOffset);
 			totalFrame = row * column;
 		}
 	
@@ -51,7 +51,7 @@ namespace GOLib.Graphic {
 			frameCounter = (frameCounter + 1) % totalFrame;
 			int rowNumber = frameCounter / column;
 			int colNumber = frameCounter % column;
-			material.mainTextureOffset = new Vector2 (columnOffset * colNumber, 0.75f - rowOffset * rowNumber);
+			material.mainTextureOffset = new Vector2 (columnOffset * colNumber, 1.0f - rowOffset * (rowNumber + 1));
 			StopCoroutine ("PlayLoop");
 		}
 
