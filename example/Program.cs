@@ -1,10 +1,14 @@
 /*
  * The example: plays the host's part on the engine stand-in. It builds a small scene, steps
- * frames for about a second and prints what the scripts change.
+ * frames for about a second and prints what the scripts change, then downloads the asset bundle
+ * URLs given on the command line as one queue.
  */
 using System;
+using System.IO;
+using System.Threading;
 using UnityEngine;
 using GOLib.Common;
+using GOLib.DynamicResource;
 using GOLib.Graphic;
 
 namespace GOLib.Example {
@@ -53,6 +57,40 @@ namespace GOLib.Example {
 			Rect pixels = GUIScale.ConvertRectFromPercent(new Rect(0.25f, 0.5f, 0.5f, 0.25f));
 			Console.WriteLine("GUI rect (0.25, 0.5, 0.5, 0.25) -> pixels (" + pixels.x + ", " + pixels.y + ", " + pixels.width + ", " + pixels.height + ")");
 			Console.WriteLine("GUI width 200 px -> " + GUIScale.ConvertWidthToPercent(200));
+
+			if (args.Length > 0) {
+				DownloadQueue(args);
+			}
+		}
+
+		static void DownloadQueue(string[] urls) {
+			// The static calls create the tool's GameObject, where its events are.
+			AssetBundleTool.IsAssetBundleDownloaded(urls[0]);
+			AssetBundleTool tool = GameObject.Find("AssetBundleManager").GetComponent<AssetBundleTool>();
+			bool finished = false;
+			tool.OnQueueStartDownload += (sender, url) => Console.WriteLine("queue start");
+			tool.OnBundleStartDownload += (sender, url) => Console.WriteLine("bundle start: " + url);
+			tool.OnBundleDownloading += (sender, url) => Console.WriteLine("downloading: " + url + " " + AssetBundleTool.CurrentProgress);
+			tool.OnBundleFinishDownload += (sender, url) => Console.WriteLine("bundle finish: " + url);
+			tool.OnQueueFinishDownload += (sender, url) => {
+				Console.WriteLine("queue finish");
+				finished = true;
+			};
+
+			AssetBundleTool.QueueEnabled = true;
+			foreach (string url in urls) {
+				AssetBundleTool.EnQueue(url);
+			}
+			AssetBundleTool.StartHandleQueue();
+			for (int frame = 0; !finished && frame < 3000; frame++) {
+				Engine.Step(0.02f);
+				Thread.Sleep(10);
+			}
+
+			foreach (string url in urls) {
+				string path = AssetBundleTool.GetDownloadedAssetBundlePath(url);
+				Console.WriteLine(url + " -> " + path + (File.Exists(path) ? ": " + new FileInfo(path).Length + " bytes" : ": missing"));
+			}
 		}
 	}
 }
