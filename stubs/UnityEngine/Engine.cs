@@ -51,9 +51,7 @@ namespace UnityEngine {
 		// Calls Awake once, as soon as the script is on an active object.
 		internal static void Wake(MonoBehaviour script) {
 			if (script != null && !script.awake && script.gameObject.active) {
-				if (!scripts.Contains(script)) {
-					scripts.Add(script);
-				}
+				scripts.Add(script);
 				script.awake = true;
 				Call(script, "Awake");
 			}
