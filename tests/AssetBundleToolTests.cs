@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
@@ -127,6 +128,30 @@ namespace GOLib.Tests {
 			StepUntil(() => events.Contains("queue finish"));
 			Assert.Equal(new[] { "start " + single, "finish " + single, "queue start", "start " + queued, "finish " + queued, "queue finish" }, events);
 			Assert.False(AssetBundleTool.IsAssetBundleDownloaded(refused));
+		}
+
+		[Fact]
+		public void EveryWayTheToolIsMadeGivesItAPlainFolder() {
+			FieldInfo instance = typeof(AssetBundleTool).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static);
+			object shared = instance.GetValue(null);
+			string persistent = Application.persistentDataPath;
+			try {
+				// As if the app had just started on Android, where enabling the queue is the first call.
+				instance.SetValue(null, null);
+				Application.platform = RuntimePlatform.Android;
+				Application.persistentDataPath = Path.Combine(source, "android");
+				AssetBundleTool.QueueEnabled = true;
+				AssetBundleTool.DownloadSingle(Bundle("android.bundle", 1));
+				StepUntil(() => File.Exists(Path.Combine(source, "android", "AssetBundles", "android.bundle")));
+			}
+			finally {
+				// A tool placed by hand takes the folder of the platform it wakes on.
+				Application.platform = RuntimePlatform.WindowsEditor;
+				Application.persistentDataPath = persistent;
+				new GameObject().AddComponent<AssetBundleTool>();
+				instance.SetValue(null, shared);
+			}
+			Assert.Equal(Path.Combine(persistent, "AssetBundles", "a.bundle"), AssetBundleTool.GetDownloadedAssetBundlePath("a.bundle"));
 		}
 
 		[Fact]

@@ -79,9 +79,8 @@ namespace GOLib.DynamicResource {
 #region Public methods
 		// Current finish download progress (0 ~ 1)
 		public static float CurrentProgress {
-			// Dereferences instance without creating it, so a method that calls CheckInstance must
-			// run first.
 			get {
+				CheckInstance();
 				return instance.currentProgress;
 			}
 		}
@@ -89,6 +88,7 @@ namespace GOLib.DynamicResource {
 		// Current download queue, you only could watch it but not change it
 		public static Queue<string> DownloadQueue {
 			get {
+				CheckInstance();
 				// Returns the queue object itself, so changes made through it reach the tool.
 				return instance.downloadQueue;
 			}
@@ -98,16 +98,17 @@ namespace GOLib.DynamicResource {
 		public static bool QueueEnabled {
 			set {
 				// While false, EnQueue drops URLs without notice. The default is false.
+				CheckInstance();
 				instance.queueEnabled = value;
 			}
 			get {
+				CheckInstance();
 				return instance.queueEnabled;
 			}
 		}
 
 		static void CheckInstance() {
-			// Creates the tool on first use. Paths are set only on this path, not when Awake runs
-			// on a component placed by hand.
+			// Creates the tool on first use. Awake sets the paths too, for a component placed by hand.
 			if (instance == null) {
 				GameObject ins = new GameObject();
 				ins.name = "AssetBundleManager";
@@ -120,10 +121,10 @@ namespace GOLib.DynamicResource {
 			ASSETBUNDLE_FOLDER = "AssetBundles";
 			
 			if (Application.platform == RuntimePlatform.Android) {
-				ASSETBUNDLE_DOWNLOAD_PATH = "file://" +  Application.persistentDataPath + "/" + ASSETBUNDLE_FOLDER + "/";
+				ASSETBUNDLE_DOWNLOAD_PATH = Application.persistentDataPath + "/" + ASSETBUNDLE_FOLDER + "/";
 			}
 			else if (Application.platform == RuntimePlatform.IPhonePlayer) {
-				ASSETBUNDLE_DOWNLOAD_PATH = "file:///" + Application.persistentDataPath + "/" + ASSETBUNDLE_FOLDER + "/";
+				ASSETBUNDLE_DOWNLOAD_PATH = Application.persistentDataPath + "/" + ASSETBUNDLE_FOLDER + "/";
 			}
 			else if (Application.platform == RuntimePlatform.WindowsEditor || 
 			         Application.platform == RuntimePlatform.OSXEditor) {
@@ -153,6 +154,7 @@ namespace GOLib.DynamicResource {
 		/// <returns>The downloaded asset bundle path.</returns>
 		/// <param name="url">URL.</param>
 		public static string GetDownloadedAssetBundlePath(string url) {
+			CheckInstance();
 			string downloadedFileName = GetFileNameFromUrl(url);
 			string downloadedPath = ASSETBUNDLE_DOWNLOAD_PATH + downloadedFileName;
 			return downloadedPath;
@@ -218,6 +220,11 @@ namespace GOLib.DynamicResource {
 				return;
 			}
 			
+			if (instance.queueDownloading) {
+				Debug.Log("There is a Queue downloading at now! Try again later.");
+				return;
+			}
+			
 			// With an empty queue this event still fires, but no bundle event or queue-finish
 			// event follows.
 			if (instance.OnQueueStartDownload != null) {
@@ -254,6 +261,7 @@ namespace GOLib.DynamicResource {
 		
 			void Awake() {
 			instance = this;
+			InitailizeGlobalValues();
 		}
 
 		/// <summary>
@@ -294,6 +302,8 @@ namespace GOLib.DynamicResource {
 			}
 			else {
 				Debug.Log("Download failed! : " + www.error);
+				www.Dispose();
+				currentWWW = null;
 			}
 		
 			singleDownloading = false;
@@ -321,6 +331,8 @@ namespace GOLib.DynamicResource {
 			}
 			else {
 				Debug.Log("Download failed! : " + www.error);
+				www.Dispose();
+				currentWWW = null;
 			}
 		
 			if (OnBundleFinishDownload != null) {

@@ -63,7 +63,7 @@ namespace GOLib.Graphic {
 			}
 			int i = frameCounter / column;
 			int j = frameCounter % column;
-			material.mainTextureOffset = new Vector2 (rowOffset * i, columnOffset * j);
+			material.mainTextureOffset = new Vector2 (columnOffset * j, rowOffset * i);
 			StopCoroutine ("PlayLoop");
 		}
 	}

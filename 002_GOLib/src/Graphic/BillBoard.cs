@@ -19,7 +19,7 @@ namespace GOLib.Graphic {
 
 		// Update is called once per frame
 		void Update () {
-			transform.LookAt (cameraTransform.position - transform.position);
+			transform.LookAt (cameraTransform.position);
 			// Copying the camera's up vector keeps the object's roll matched to the camera.
 			transform.up = cameraTransform.rotation * Vector3.up;
 		}
