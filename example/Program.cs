@@ -64,8 +64,8 @@ namespace GOLib.Example {
 		}
 
 		static void DownloadQueue(string[] urls) {
-			// The static calls create the tool's GameObject, where its events are.
-			AssetBundleTool.IsAssetBundleDownloaded(urls[0]);
+			// The first static call creates the tool's GameObject, where its events are.
+			AssetBundleTool.QueueEnabled = true;
 			AssetBundleTool tool = GameObject.Find("AssetBundleManager").GetComponent<AssetBundleTool>();
 			bool finished = false;
 			tool.OnQueueStartDownload += (sender, url) => Console.WriteLine("queue start");
@@ -77,7 +77,6 @@ namespace GOLib.Example {
 				finished = true;
 			};
 
-			AssetBundleTool.QueueEnabled = true;
 			foreach (string url in urls) {
 				AssetBundleTool.EnQueue(url);
 			}

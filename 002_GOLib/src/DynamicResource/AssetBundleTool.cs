@@ -108,12 +108,11 @@ namespace GOLib.DynamicResource {
 		}
 
 		static void CheckInstance() {
-			// Creates the tool on first use. Awake sets the paths too, for a component placed by hand.
+			// Creates the tool on first use. Its Awake sets the paths, as for a component placed by hand.
 			if (instance == null) {
 				GameObject ins = new GameObject();
 				ins.name = "AssetBundleManager";
 				instance = ins.AddComponent<AssetBundleTool>();
-				InitailizeGlobalValues();
 			}
 		}
 		
