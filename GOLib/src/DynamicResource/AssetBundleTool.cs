@@ -116,7 +116,7 @@ namespace GOLib.DynamicResource {
 			}
 		}
 		
-		static void InitailizeGlobalValues() {
+		static void InitializeGlobalValues() {
 			ASSETBUNDLE_FOLDER = "AssetBundles";
 			
 			if (Application.platform == RuntimePlatform.Android) {
@@ -260,7 +260,7 @@ namespace GOLib.DynamicResource {
 		
 			void Awake() {
 			instance = this;
-			InitailizeGlobalValues();
+			InitializeGlobalValues();
 		}
 
 		/// <summary>
