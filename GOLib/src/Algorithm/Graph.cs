@@ -61,8 +61,7 @@ namespace GOLib.Algorithm {
 			while (!next.Equals (to)) {
 				int min = next.Distance ();
 				T candidate = default(T);
-				ICollection<INode> edges = next.Edges ();
-				foreach (INode edge in edges) {
+				foreach (INode edge in next.Edges ()) {
 					int distance = edge.Distance ();
 					if (distance < min) {
 						min = distance;

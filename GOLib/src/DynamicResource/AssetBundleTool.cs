@@ -154,9 +154,7 @@ namespace GOLib.DynamicResource {
 		/// <param name="url">URL.</param>
 		public static string GetDownloadedAssetBundlePath(string url) {
 			CheckInstance();
-			string downloadedFileName = GetFileNameFromUrl(url);
-			string downloadedPath = ASSETBUNDLE_DOWNLOAD_PATH + downloadedFileName;
-			return downloadedPath;
+			return ASSETBUNDLE_DOWNLOAD_PATH + GetFileNameFromUrl(url);
 		}
 		
 		/// <summary>
@@ -168,8 +166,7 @@ namespace GOLib.DynamicResource {
 			// Keeps the text after the last '/'. E.g. "a/b/c.bundle" gives "c.bundle". With no
 			// '/', LastIndexOf is -1 and the whole string is kept. A trailing '/' gives an empty
 			// name.
-			string fileName = url.Substring(url.LastIndexOf('/') + 1);
-			return fileName;
+			return url.Substring(url.LastIndexOf('/') + 1);
 		}
 
 		public static void DownloadSingle(string url) {
